@@ -4,11 +4,11 @@ using System.Linq;
 using System.Text;
 namespace StructLibrary
 {
-    public interface IData
+    public partial interface IData
     {
         List<byte> Bytes { get; set; }
     }
-    public abstract class CBase : IData
+    public abstract class CBase
     {
         public EInOut Input;
         public byte Ch;
@@ -192,7 +192,7 @@ namespace StructLibrary
         }
         public byte[] ToBytes(byte value, int len = 1)
         {
-            byte[] numArray = BitConverter.GetBytes(value);
+            byte[] numArray = new byte[] { value };
             byte[] numArray2 = new byte[len];
             for (int i = 0; (i < numArray.Length) && (i < numArray2.Length); i++)
             {

@@ -7,7 +7,7 @@ namespace StructLibrary
     /// <summary>
     /// Channel gain with mute and polarity flags.
     /// </summary>
-    public class CGain : CBase, IData
+    public partial class CGain : CBase, IData
     {
         public CObject<float> Gain;
         public CObject<byte> Mute = new CObject<byte>(1, 0);
@@ -61,7 +61,7 @@ namespace StructLibrary
 
         public override string ToString()
         {
-            return string.Join(string.Empty, new string[] { this.Gain.Value.ToString(), this.Mute.Enabled.ToString(), this.Polarity.Enabled.ToString() });
+            return string.Join(",", new string[] { this.Gain.Value.ToString(), this.Mute.Enabled.ToString(), this.Polarity.Enabled.ToString() });
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace StructLibrary
             strArray1[0] = this.Type.Value.ToString();
             strArray1[1] = this.CutoffFrequency.Value.ToString();
             strArray1[2] = this.Enable.Enabled.ToString();
-            return string.Join(string.Empty, strArray1);
+            return string.Join(",", strArray1);
         }
 
         public override List<byte> Bytes
@@ -84,7 +84,7 @@ namespace StructLibrary
             set
             {
                 // Read order must mirror the getter: cutoff, type, enable.
-                this.CutoffFrequency.Value = GetShort(value);
+                this.CutoffFrequency.Value = GetUShort(value);
                 this.Type.Value = GetByte(value);
                 this.Enable.Value = GetByte(value);
             }

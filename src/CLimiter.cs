@@ -77,7 +77,7 @@ namespace StructLibrary
             strArray1[2] = this.Release.Value.ToString();
             strArray1[3] = this.Ratio.Value.ToString();
             strArray1[4] = this.Enable.Enabled.ToString();
-            return string.Join(string.Empty, strArray1);
+            return string.Join(",", strArray1);
         }
 
         /// <summary>

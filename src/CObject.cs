@@ -79,6 +79,10 @@ namespace StructLibrary
 
         public bool Enabled
         {
+            get
+            {
+                return this.Value.CompareTo(this.Max) == 0;
+            }
             set
             {
                 _val = value ? this.Max : this.Min;

@@ -61,7 +61,7 @@ namespace StructLibrary
 
         public override string ToString()
         {
-            return string.Join(string.Empty, new string[] { this.Gain.Value.ToString(), this.Mute.Enabled.ToString() });
+            return string.Join(",", new string[] { this.Gain.Value.ToString(), this.Mute.Enabled.ToString() });
         }
 
         public override List<byte> Bytes

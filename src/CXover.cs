@@ -51,7 +51,7 @@ namespace StructLibrary
 
         public override string ToString()
         {
-            return string.Join(string.Empty, new string[] { this.Lpf.ToString(), this.Hpf.ToString() });
+            return string.Join(";", new string[] { this.Lpf.ToString(), this.Hpf.ToString() });
         }
 
         public override List<byte> Bytes

@@ -9,7 +9,7 @@ namespace StructLibrary
     /// <summary>
     /// Implementers fill their own fields from one text line.
     /// </summary>
-    public interface IData
+    public partial interface IData
     {
         void FromString(string line);
     }

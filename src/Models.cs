@@ -6,63 +6,15 @@ namespace StructLibrary
     /// <summary>
     /// 增益控制，支持單聲道
     /// </summary>
-    public class CGain : CBase, IData
+    public partial class CGain : CBase, IData
     {
         /// <summary>
         /// 增益控制，支持單聲道
         /// </summary>
         /// <param name="input"> 輸入/輸出選擇</param>
         /// <param name="channel"> 聲道，從０開始</param>
-        public CGain(EInOut input, byte channel) : base(input, channel, 0)
+        public CGain(EInOut input, byte channel) : this(input, channel, 12f, -80, 0)
         {
-        }
-
-        /// <summary>
-        /// 增益值，單位分貝
-        /// </summary>
-        public CObject<float> Gain = new CObject<float>(12f, -80, 0);
-
-        /// <summary>
-        /// 從字符串中解析
-        /// </summary>
-        /// <param name="line">需要解析的字符串，格式：10,M,0</param>
-        public void FromString(string line)
-        {
-            float gain = Gain.Value;
-            string[] snums = line.Split(',');
-            int pos= 0;
-            if (snums.Length == 1 )
-            { if (float.TryParse(snums[pos++], out gain)) Gain.Value = gain;}
-        }
-        /// <summary>
-        /// 將對像中的信息轉化為字符串格式輸出
-        /// </summary>
-        /// <returns>類似10，這樣的格式字符串，具體可以參考FromString</returns>
-        public override string ToString()
-        {
-            return string.Join(",", new string[]{ Gain.Value.ToString() });
-        }
-        /// <summary>
-        /// 拷貝對像，源對象使用this，目標對象使用參數指定的對象
-        /// </summary>
-        /// <param name="me">目標對象，非空</param>
-        public void CopyTo(CGain me)
-        {
-            Gain.CopyTo(me.Gain);
-        }
-        
-        public override List<byte> Bytes
-        {
-            get
-            {
-                List<byte> ret = new List<byte>();
-                PushValue((float)(int)Gain.Value, ret);
-                return ret;
-            }
-            set
-            {
-                Gain.Value = GetFloat(value);
-            }
         }
     }
     /// <summary>
@@ -99,6 +51,18 @@ namespace StructLibrary
                 allgain.Add(AllGain[i].ToString());
             }
             return string.Join(";", allgain.ToArray());
+        }
+        /// <summary>
+        /// 從字符串中解析，每段交給對應位置的增益
+        /// </summary>
+        /// <param name="line">以分號分隔的增益值，格式參考ToString</param>
+        public void FromString(string line)
+        {
+            string[] ary = line.Split(';');
+            for (int i = 0; i < ary.Length && i < AllGain.Count; i++)
+            {
+                AllGain[i].FromString(ary[i]);
+            }
         }
 
         /// <summary>
@@ -233,10 +197,12 @@ namespace StructLibrary
             }
             set
             {
-                Q.Value = GetFloat(CutBytes(0, 4));
-                Gain.Value = GetFloat(CutBytes(4, 4));
-                Type.Value = GetByte(CutBytes(9, 1));
-                En.Value = CutBytes(10, 1)[0] == 1;
+                Q.Value = GetFloat(value);
+                Gain.Value = GetFloat(value);
+                // 跳過中心頻率的兩個字節，與FromString、CopyTo一樣不改Fc
+                value.RemoveRange(0, 2);
+                Type.Value = GetByte(value);
+                En.Value = GetBool(GetByte(value));
             }
         }
         public override string ToHumanString()
@@ -254,7 +220,7 @@ namespace StructLibrary
         /// </summary>
         /// <param name="max">最大值</param>
         /// <param name="min">最小值</param>
-        public CLevel(float max, float min) : base(EInOut.IN, 0, 0)
+        public CLevel(float max, float min) : base(EInOut.In, 0, 0)
         {
             Level = new CObject<float>(max, min);
         }
