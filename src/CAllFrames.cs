@@ -44,7 +44,7 @@ namespace StructLibrary
         {
             get
             {
-                if (stkSum < 0)
+                if (stkSum <= 0)
                     return 100;
                 else
                     return (int)(((stkSum - FramesCount) * 100f) / stkSum);
@@ -76,7 +76,10 @@ namespace StructLibrary
             RaiseSend = false;
             Clear();
             WaittingACK = false;
-            rece.Clear();
+            lock (rece)
+            {
+                rece.Clear();
+            }
         }
        /// <summary>
        /// 重新的超時時間
@@ -95,9 +98,12 @@ namespace StructLibrary
         /// <param name="buffer">返回的每一個字節</param>
         public void GotData(byte[] buffer)
         {
-            rece.AddRange(buffer);
-            //要支援黏包，因為切割數據後也要馬上接者解包
-            while (Deal_frame_parse()) {  Thread.Sleep(10); }
+            lock (rece)
+            {
+                rece.AddRange(buffer);
+                //要支援黏包，因為切割數據後也要馬上接者解包
+                while (Deal_frame_parse()) {  Thread.Sleep(10); }
+            }
         }
         private bool Deal_frame_parse()
         {
@@ -254,6 +260,8 @@ namespace StructLibrary
                     if (FramesCount != 0)
                     {
                         cur = Peek();
+                        if (cur == null)
+                            continue;
                         respTime = DateTime.Now.AddMilliseconds(TimeWheel);
                         WaittingACK = true;
                         if (SendFrame != null)
