@@ -16,7 +16,7 @@ namespace StructLibrary
     {
         public bool WaittingACK;
         CFrame cur;
-        bool EExitFlag;
+        bool running;
         public bool RaiseSend;
         /// <summary>
         /// 如果沒有在重試計數內獲得答案，會觸發Event事件
@@ -32,40 +32,40 @@ namespace StructLibrary
         /// <summary>
         /// 等待回復的超時時間，單位毫秒
         /// </summary>
-        double TimeWheel = 10000;
-        int stkSum = -1;
+        double timeOut = 10000;
+        int queueTotal = -1;
         
         public bool PushPuase;
 
         /// <summary>
-        /// 發送數據的類型，count / stkSum = 百分比的進度
+        /// 發送數據的類型，count / queueTotal = 百分比的進度
         /// </summary>
         public int Persent
         {
             get
             {
-                if (stkSum <= 0)
+                if (queueTotal <= 0)
                     return 100;
                 else
-                    return (int)(((stkSum - FramesCount) * 100f) / stkSum);
+                    return (int)(((queueTotal - FramesCount) * 100f) / queueTotal);
             }
             set
             {
-                stkSum = FramesCount;
+                queueTotal = FramesCount;
             }
         }
         /// <summary>
         /// 等待發送的幀
         /// </summary>
-        List<CFrame> stk = new List<CFrame>();
+        List<CFrame> queue = new List<CFrame>();
         /// <summary>
         /// 緩存接收到的數據幀，解析析過後回將內容取出
         /// </summary>
         List<byte> rece = new List<byte>();
         public CAllFrames()
         {
-            EExitFlag = true;
-            ThreadPool.QueueUserWorkItem(SendDestory, "");
+            running = true;
+            ThreadPool.QueueUserWorkItem(RunSendLoop, "");
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace StructLibrary
        /// </summary>
         public double TimeOut
         {
-            get { return TimeWheel; }
-            set { TimeWheel = value; }
+            get { return timeOut; }
+            set { timeOut = value; }
         }
 
 
@@ -102,10 +102,10 @@ namespace StructLibrary
             {
                 rece.AddRange(buffer);
                 //要支援黏包，因為切割數據後也要馬上接者解包
-                while (Deal_frame_parse()) {  Thread.Sleep(10); }
+                while (ParseFrame()) {  Thread.Sleep(10); }
             }
         }
-        private bool Deal_frame_parse()
+        private bool ParseFrame()
         {
 
             while (rece.Count > 8)
@@ -132,7 +132,7 @@ namespace StructLibrary
             int isize = fix_size + len;
             if (rece.Count < isize)
             {
-                LocalLoger.Logs.Info("count < 8 + " + isize +"", unitity.ToHexString(rece.ToArray()));
+                LocalLoger.Logs.Info("count < 8 + " + isize, unitity.ToHexString(rece.ToArray()));
 
                 return false;
             }
@@ -147,7 +147,7 @@ namespace StructLibrary
             ulong acc = 0;
 
             //和校验只会是data和len和fun
-            for (int i = 0; i < ((int)len +2); i++)
+            for (int i = 0; i < len + 2; i++)
             {
                 acc += frame[4+i];
             }
@@ -161,9 +161,9 @@ namespace StructLibrary
             fdata.RemoveRange(0, 8);
             byte[] data = fdata.ToArray();
             ushort fun = BitConverter.ToUInt16(frame, fix_size);
-            CFrame sendFrame = new CFrame(DateTime.Now.ToString("HH:mm:ss"), fun, data);
+            CFrame received = new CFrame(DateTime.Now.ToString("HH:mm:ss"), fun, data);
             if (ReveFrame != null)
-                ReveFrame(sendFrame, null);
+                ReveFrame(received, null);
 
             //收到一個命令回復
             if (cur != null && fun == cur.Fun)
@@ -185,10 +185,10 @@ namespace StructLibrary
                 LocalLoger.Logs.Info("no socket", WaittingACK.ToString());
                 return;
             }
-            lock (stk)
+            lock (queue)
             {
-                stk.RemoveAll(x => x.Key == frame.Key);
-                stk.Add(frame);
+                queue.RemoveAll(x => x.Key == frame.Key);
+                queue.Add(frame);
             }
         }
         /// <summary>
@@ -198,25 +198,25 @@ namespace StructLibrary
         /// <returns></returns>
         CFrame Peek()
         {
-            lock (stk)
+            lock (queue)
             {
                 CFrame cf = null;
                 if(FramesCount > 0)
                 {
-                    cf = stk[0];
-                    stk.RemoveAt(0);
+                    cf = queue[0];
+                    queue.RemoveAt(0);
                 }
                 return cf;
             }
         }
         void Clear()
         {
-            lock (stk)
+            lock (queue)
             {
-                stk.Clear();
+                queue.Clear();
             }
         }
-        public int FramesCount { get { return stk.Count; } }
+        public int FramesCount { get { return queue.Count; } }
         public bool DoFinish
         {
             get
@@ -228,10 +228,10 @@ namespace StructLibrary
         /// <summary>
         /// 完成超時檢驗，當這個類的實例被GC回收，這個線程會退出循環
         /// </summary>
-        void Destory()
+        void SendLoop()
         {
             DateTime respTime = DateTime.Now;
-            while (EExitFlag)
+            while (running)
             {
                 Thread.Sleep(10);
                 if (WaittingACK)
@@ -262,7 +262,7 @@ namespace StructLibrary
                         cur = Peek();
                         if (cur == null)
                             continue;
-                        respTime = DateTime.Now.AddMilliseconds(TimeWheel);
+                        respTime = DateTime.Now.AddMilliseconds(timeOut);
                         WaittingACK = true;
                         if (SendFrame != null)
                             SendFrame(cur, null);
@@ -272,12 +272,12 @@ namespace StructLibrary
         }
         ~CAllFrames()
         {
-            EExitFlag = false;
+            running = false;
         }
 
-        void SendDestory(object state)
+        void RunSendLoop(object state)
         {
-            Destory();
+            SendLoop();
         }
     }
 }
