@@ -38,7 +38,7 @@ namespace StructLibrary
         {
             get
             {
-                return new List<byte>(json);
+                return new List<byte>(data);
             }
         }
         /// <summary>
@@ -48,7 +48,7 @@ namespace StructLibrary
         {
             get
             {
-                return json;
+                return data;
             }
         }
 
@@ -56,7 +56,7 @@ namespace StructLibrary
         {
             get
             {
-                return (EDir)json[0];
+                return (EDir)data[0];
             }
         }
         /// <summary>
@@ -78,18 +78,18 @@ namespace StructLibrary
         /// <summary>
         /// 以這幀創建一個未修改的本地數據
         /// </summary>
-        /// <param name="json">解析出來的數據</param>
-        public CFrame(string key, ushort fun, byte[] json)
+        /// <param name="data">解析出來的數據</param>
+        public CFrame(string key, ushort fun, byte[] data)
         {
             this.fun = fun;
-            this.json = new List<byte>(json);
+            this.data = new List<byte>(data);
             this.Key = key;
         }
-        public CFrame(string key, ushort fun, EDir dir , byte[] json)
+        public CFrame(string key, ushort fun, EDir dir , byte[] data)
         {
             this.fun = fun;
-            this.json = new List<byte>(json);
-            this.json.Insert(0, (byte)dir);
+            this.data = new List<byte>(data);
+            this.data.Insert(0, (byte)dir);
             this.Key = key;
             RetryCount = 2;
         }
@@ -97,28 +97,28 @@ namespace StructLibrary
         public byte[] ToSendFrame()
         {
             byte[] header = HeadByte;
-            UInt16 crc_check = 0;
-            byte[] len_bytes = BitConverter.GetBytes((UInt16)(json.Count + 2));
+            UInt16 checksum = 0;
+            byte[] len_bytes = BitConverter.GetBytes((UInt16)(data.Count + 2));
             byte[] fun_bytes = BitConverter.GetBytes(this.fun);
-            byte[] json_bytes = json.ToArray();
+            byte[] data_bytes = data.ToArray();
             foreach (var b in len_bytes)
             {
-                crc_check += b; //只有len fun data
+                checksum += b; //只有len fun data
             }
             foreach (var b in fun_bytes)
             {
-                crc_check += b;
+                checksum += b;
             }
-            foreach (var b in json_bytes)
+            foreach (var b in data_bytes)
             {
-                crc_check += b;
+                checksum += b;
             }
             List<byte> l = new List<byte>();
             l.AddRange(header);
-            l.AddRange(BitConverter.GetBytes(crc_check));
+            l.AddRange(BitConverter.GetBytes(checksum));
             l.AddRange(len_bytes);
             l.AddRange(fun_bytes);
-            l.AddRange(json_bytes);
+            l.AddRange(data_bytes);
 
             return l.ToArray();
         }
@@ -144,7 +144,7 @@ namespace StructLibrary
         /// <summary>
         /// 緩存數據
         /// </summary>
-        List<byte> json;
+        List<byte> data;
         /// <summary>
         /// 剩餘重試次數
         /// </summary>
