@@ -2,7 +2,6 @@ namespace StructLibrary
 {
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Channel gain with mute and polarity flags.
@@ -31,24 +30,24 @@ namespace StructLibrary
         /// </summary>
         public void FromString(string line)
         {
-            string[] strArray = line.Split(new char[] { ',' });
+            string[] fields = line.Split(',');
             int index = 0;
-            if (strArray.Length == 3)
+            if (fields.Length == 3)
             {
-                float num;
-                if (float.TryParse(strArray[index++], out num))
+                float gain;
+                if (float.TryParse(fields[index++], out gain))
                 {
-                    bool flag;
-                    if (!bool.TryParse(strArray[index++], out flag))
+                    bool mute;
+                    if (!bool.TryParse(fields[index++], out mute))
                     {
                         return;
                     }
-                    bool flag2;
-                    if (bool.TryParse(strArray[index++], out flag2))
+                    bool polarity;
+                    if (bool.TryParse(fields[index++], out polarity))
                     {
-                        this.Gain.Value = num;
-                        this.Mute.Enabled = flag;
-                        this.Polarity.Enabled = flag2;
+                        this.Gain.Value = gain;
+                        this.Mute.Enabled = mute;
+                        this.Polarity.Enabled = polarity;
                     }
                 }
             }

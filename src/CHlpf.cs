@@ -2,7 +2,6 @@ namespace StructLibrary
 {
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// One high- or low-pass filter. Its frame is the cutoff followed by the type and enable bytes,
@@ -41,19 +40,19 @@ namespace StructLibrary
         /// </summary>
         public void FromString(string line)
         {
-            byte num = this.Type.Value;
-            ushort num2 = this.CutoffFrequency.Value;
-            bool flag = this.Enable.Enabled;
-            string[] strArray = line.Split(new char[] { ',' });
+            byte type = this.Type.Value;
+            ushort cutoff = this.CutoffFrequency.Value;
+            bool enabled = this.Enable.Enabled;
+            string[] fields = line.Split(',');
             int index = 0;
-            if ((strArray.Length == 3)
-                && byte.TryParse(strArray[index++], out num)
-                && ushort.TryParse(strArray[index++], out num2)
-                && bool.TryParse(strArray[index++], out flag))
+            if ((fields.Length == 3)
+                && byte.TryParse(fields[index++], out type)
+                && ushort.TryParse(fields[index++], out cutoff)
+                && bool.TryParse(fields[index++], out enabled))
             {
-                this.Type.Value = num;
-                this.CutoffFrequency.Value = num2;
-                this.Enable.Enabled = flag;
+                this.Type.Value = type;
+                this.CutoffFrequency.Value = cutoff;
+                this.Enable.Enabled = enabled;
             }
         }
 
@@ -64,11 +63,7 @@ namespace StructLibrary
 
         public override string ToString()
         {
-            string[] strArray1 = new string[3];
-            strArray1[0] = this.Type.Value.ToString();
-            strArray1[1] = this.CutoffFrequency.Value.ToString();
-            strArray1[2] = this.Enable.Enabled.ToString();
-            return string.Join(",", strArray1);
+            return string.Join(",", new string[] { this.Type.Value.ToString(), this.CutoffFrequency.Value.ToString(), this.Enable.Enabled.ToString() });
         }
 
         public override List<byte> Bytes

@@ -2,7 +2,6 @@ namespace StructLibrary
 {
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Limiter settings for one channel. The device frame is four floats and the enable byte,
@@ -36,48 +35,36 @@ namespace StructLibrary
         /// </summary>
         public void FromString(string line)
         {
-            float num2 = this.Threshole.Value;
-            float num3 = this.Attack.Value;
-            float num4 = this.Release.Value;
-            float num5 = this.Ratio.Value;
-            bool flag;
-            string[] strArray = line.Split(new char[] { ',' });
+            float threshold = this.Threshole.Value;
+            float attack = this.Attack.Value;
+            float release = this.Release.Value;
+            float ratio = this.Ratio.Value;
+            bool enabled;
+            string[] fields = line.Split(',');
             int index = 0;
-            if ((strArray.Length == 5)
-                && float.TryParse(strArray[index++], out num2)
-                && float.TryParse(strArray[index++], out num3)
-                && float.TryParse(strArray[index++], out num4)
-                && float.TryParse(strArray[index++], out num5)
-                && bool.TryParse(strArray[index++], out flag))
+            if ((fields.Length == 5)
+                && float.TryParse(fields[index++], out threshold)
+                && float.TryParse(fields[index++], out attack)
+                && float.TryParse(fields[index++], out release)
+                && float.TryParse(fields[index++], out ratio)
+                && bool.TryParse(fields[index++], out enabled))
             {
-                this.Threshole.Value = num2;
-                this.Attack.Value = num3;
-                this.Release.Value = num4;
-                this.Ratio.Value = num5;
-                this.Enable.Enabled = flag;
+                this.Threshole.Value = threshold;
+                this.Attack.Value = attack;
+                this.Release.Value = release;
+                this.Ratio.Value = ratio;
+                this.Enable.Enabled = enabled;
             }
         }
 
         public override string ToHumanString()
         {
-            object[] objArray1 = new object[5];
-            objArray1[0] = this.Threshole.Value;
-            objArray1[1] = this.Ratio.Value;
-            objArray1[2] = this.Attack.Value;
-            objArray1[3] = this.Release.Value;
-            objArray1[4] = this.Enable.Enabled;
-            return string.Format(string.Empty, objArray1);
+            return string.Format(string.Empty, this.Threshole.Value, this.Ratio.Value, this.Attack.Value, this.Release.Value, this.Enable.Enabled);
         }
 
         public override string ToString()
         {
-            string[] strArray1 = new string[5];
-            strArray1[0] = this.Threshole.Value.ToString();
-            strArray1[1] = this.Attack.Value.ToString();
-            strArray1[2] = this.Release.Value.ToString();
-            strArray1[3] = this.Ratio.Value.ToString();
-            strArray1[4] = this.Enable.Enabled.ToString();
-            return string.Join(",", strArray1);
+            return string.Join(",", new string[] { this.Threshole.Value.ToString(), this.Attack.Value.ToString(), this.Release.Value.ToString(), this.Ratio.Value.ToString(), this.Enable.Enabled.ToString() });
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ namespace StructLibrary
 {
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Test-noise level and mute for one channel.
@@ -40,16 +39,16 @@ namespace StructLibrary
         /// </summary>
         public void FromString(string line)
         {
-            float num = this.Gain.Value;
-            bool flag;
-            string[] strArray = line.Split(new char[] { ',' });
+            float gain = this.Gain.Value;
+            bool mute;
+            string[] fields = line.Split(',');
             int index = 0;
-            if ((strArray.Length == 2) && float.TryParse(strArray[index++], out num))
+            if ((fields.Length == 2) && float.TryParse(fields[index++], out gain))
             {
-                if (bool.TryParse(strArray[index++], out flag))
+                if (bool.TryParse(fields[index++], out mute))
                 {
-                    this.Gain.Value = num;
-                    this.Mute.Enabled = flag;
+                    this.Gain.Value = gain;
+                    this.Mute.Enabled = mute;
                 }
             }
         }

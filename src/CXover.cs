@@ -2,7 +2,6 @@ namespace StructLibrary
 {
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// A low-pass/high-pass pair for one channel. The low-pass is always index 0 and the high-pass
@@ -35,18 +34,18 @@ namespace StructLibrary
         /// </summary>
         public void FromString(string line)
         {
-            string[] strArray = line.Split(new char[] { ';' });
+            string[] fields = line.Split(';');
             int index = 0;
-            if (strArray.Length == 2)
+            if (fields.Length == 2)
             {
-                this.Lpf.FromString(strArray[index++]);
-                this.Hpf.FromString(strArray[index++]);
+                this.Lpf.FromString(fields[index++]);
+                this.Hpf.FromString(fields[index++]);
             }
         }
 
         public override string ToHumanString()
         {
-            return (string.Empty + this.Hpf.ToHumanString() + "\n" + this.Lpf.ToHumanString());
+            return this.Hpf.ToHumanString() + "\n" + this.Lpf.ToHumanString();
         }
 
         public override string ToString()
