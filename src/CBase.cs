@@ -103,7 +103,7 @@ namespace StructLibrary
         }
         public bool GetBool(byte src)
         {
-            return src == 0 ? true : false;
+            return src == 0;
         }
         public byte[] CutBytes(int start, int len)
         {

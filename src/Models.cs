@@ -35,7 +35,7 @@ namespace StructLibrary
         {
             for (byte i = 0; i < count; i++)
             {
-                AllGain.Add(new CGain(input, (byte)((int)channel + i)));
+                AllGain.Add(new CGain(input, (byte)(channel + i)));
             }
         }
         /// <summary>
@@ -304,11 +304,11 @@ namespace StructLibrary
         /// <param name="line">需要解析的字符串，格式：10,M,0</param>
         public void FromString(string line)
         {
-            int mode = Address.Value;
+            int address = Address.Value;
             string[] snums = line.Split(',');
             int pos = 0;
             if (snums.Length == 1)
-            { if (int.TryParse(snums[pos++], out mode)) Address.Value = mode; }
+            { if (int.TryParse(snums[pos++], out address)) Address.Value = address; }
         }
         /// <summary>
         /// 將對像中的信息轉化為字符串格式輸出
@@ -540,13 +540,13 @@ namespace StructLibrary
         }
         public override string ToString()
         {
-            List<string> allgain = new List<string>();
+            List<string> alleq = new List<string>();
 
             for (int i = 0; i < AllEQ.Count; i++)
             {
-                allgain.Add(AllEQ[i].ToString());
+                alleq.Add(AllEQ[i].ToString());
             }
-            return string.Join(";", allgain.ToArray());
+            return string.Join(";", alleq.ToArray());
         }
         public override List<byte> Bytes
         {
